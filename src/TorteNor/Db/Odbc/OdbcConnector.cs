@@ -27,7 +27,7 @@ namespace TorteNor.Db.Odbc
         internal static string[] GetDatabases()
         {
             List<string> names = new List<string>();
-            foreach (DataSource dataSource in Db.OdbcWrapper.OdbcWrapper.GetDataSources())
+            foreach (DataSource dataSource in OdbcWrapper.GetDataSources())
                 names.Add(dataSource.Name);
 
             names.Sort();

@@ -1,0 +1,36 @@
+using System;
+using System.Data.Odbc;
+
+namespace Database.Tests
+{
+    /// <summary>
+    /// The MariaDB test database behind the BackEnd DSN (bash .ci/setup), with the Mono ODBC fix installed.
+    /// </summary>
+    internal static class TestDb
+    {
+        internal const string Dsn = "BackEnd";
+        internal const string User = "backend";
+        internal const string Password = "backend";
+
+        static TestDb()
+        {
+            MonoOdbcFix.MonoOdbcFix.Install();
+        }
+
+        internal static void Install()
+        {
+        }
+
+        internal static object Execute(string sql)
+        {
+            using (OdbcConnection connection = new OdbcConnection(string.Format("DSN={0};UID={1};PWD={2}", Dsn, User, Password)))
+            {
+                connection.Open();
+                using (OdbcCommand command = new OdbcCommand(sql, connection))
+                {
+                    return sql.StartsWith("SELECT", StringComparison.OrdinalIgnoreCase) ? command.ExecuteScalar() : command.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+}
