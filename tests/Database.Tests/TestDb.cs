@@ -12,13 +12,9 @@ namespace Database.Tests
         internal const string User = "backend";
         internal const string Password = "backend";
 
-        static TestDb()
-        {
-            MonoOdbcFix.MonoOdbcFix.Install();
-        }
-
         internal static void Install()
         {
+            MonoOdbcFix.MonoOdbcFix.Install();
         }
 
         internal static object Execute(string sql)
