@@ -8,10 +8,8 @@ using TorteNor.Db;
 using TorteNor.Db.Odbc;
 using TorteNor.Db.Sql;
 using CB_ProductInfo;
-using DevExpress.Data.Filtering;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraBars;
 using Kofax.Eclipse.Base;
@@ -31,7 +29,7 @@ namespace TorteNor
 
 		// configuration / license values
 		private bool m_Activated;
-		private DatabaseSettings m_Settings;
+		private DatabaseSettings m_Settings = new DatabaseSettings();
 
 		// per export values
 		private string m_LogDirectory;

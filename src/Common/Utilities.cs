@@ -1,6 +1,11 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
 
 namespace GALRANIA.Common
 {
@@ -46,6 +51,122 @@ namespace GALRANIA.Common
                 throw new FormatException(string.Format("The value {0} does not fit the date format {1}.", value, dateFormat));
             }
             return new DateTime(parts[2], parts[1], parts[0], parts[3], parts[4], parts[5]);
+        }
+
+        internal enum SpecialName { ExportTempDirectory, ShortPathName, ExportLogDirectory }
+
+        [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
+        private static extern int GetShortPathName(string longPath, StringBuilder shortPath, int bufferSize);
+
+        /// <summary>
+        /// ExportTempDirectory, ExportLogDirectory: the connector's folder (value: connector id), created;
+        /// ShortPathName: the short form of the path (value), where the system has one.
+        /// </summary>
+        internal static string GetSpecialName(SpecialName name, string value)
+        {
+            switch (name)
+            {
+                case SpecialName.ShortPathName:
+                    StringBuilder shortPath = new StringBuilder(1024);
+                    if (PlatformID.Win32NT == Environment.OSVersion.Platform && 0 < GetShortPathName(value, shortPath, shortPath.Capacity))
+                    {
+                        return shortPath.ToString();
+                    }
+                    return value;
+                case SpecialName.ExportTempDirectory:
+                    return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "GALRANIA", value)).FullName;
+                default:
+                    return Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GALRANIA", value, "Log")).FullName;
+            }
+        }
+
+        internal static string GetTempFileName(string path, ref int number, string extension)
+        {
+            string fileName;
+            do
+            {
+                fileName = Path.Combine(path, Interlocked.Increment(ref number).ToString(CultureInfo.InvariantCulture) + extension);
+            }
+            while (File.Exists(fileName));
+            return fileName;
+        }
+
+        internal static void DeleteDirectory(string path)
+        {
+            if (Directory.Exists(path))
+            {
+                Directory.Delete(path, true);
+            }
+        }
+
+        internal static string GetValue(IList<string> values, int index)
+        {
+            return ((null != values) && (0 <= index) && (index < values.Count) && (null != values[index])) ? values[index] : string.Empty;
+        }
+
+        internal static int BatchPageCount(Kofax.Eclipse.Base.IBatch batch)
+        {
+            int pageCount = 0;
+            for (int documentNumber = 1; documentNumber <= batch.DocumentCount; ++documentNumber)
+            {
+                pageCount += batch.GetDocument(documentNumber).PageCount;
+            }
+            return pageCount;
+        }
+
+        /// <summary>
+        /// The export date that the host hands in as release data "ExportDate" (invariant, e.g. ISO 8601), else now.
+        /// </summary>
+        internal static DateTime ExportDate(IDictionary<string, string> releaseData)
+        {
+            string exportDate;
+            return releaseData.TryGetValue("ExportDate", out exportDate) ? DateTime.Parse(exportDate, CultureInfo.InvariantCulture) : DateTime.Now;
+        }
+
+        internal static string GetAssemblyVersion(Type type)
+        {
+            return type.Assembly.GetName().Version.ToString();
+        }
+
+        internal static bool IsExpectedKofaxExpressVersion()
+        {
+            Version version = typeof(Kofax.Eclipse.Base.IReleaseScript2).Assembly.GetName().Version;
+            return (3 == version.Major) && ((1 == version.Minor) || (2 == version.Minor));
+        }
+
+        internal static void SetThemeName(string themeName)
+        {
+            DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle(themeName);
+        }
+
+        /// <summary>
+        /// Puts the settings on the clipboard as text: base64 of their type id and serialized data.
+        /// </summary>
+        internal static void ToClipboard(ISerializable settings)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                Serializer writer = new Serializer(stream);
+                writer.Write(settings.TypeId);
+                settings.Serialize(writer);
+                Clipboard.SetText(Convert.ToBase64String(stream.ToArray()));
+            }
+        }
+
+        /// <returns>the clipboard's settings of the prototype's type id, read into the prototype, or null</returns>
+        internal static ISerializable FromClipboard(ISerializable prototype)
+        {
+            try
+            {
+                using (Deserializer reader = new Deserializer(new MemoryStream(Convert.FromBase64String(Clipboard.GetText()))))
+                {
+                    return (prototype.TypeId == reader.ReadGuid()) ? prototype.Deserialize(reader) : null;
+                }
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         internal static void DeleteFile(string file)
