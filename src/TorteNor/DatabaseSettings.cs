@@ -40,7 +40,7 @@ namespace TorteNor
         internal string MultiCreateField = string.Empty;
         internal string MultiLineNumberField = string.Empty;
         internal Dictionary<string, string> IndexFieldMapping = new Dictionary<string, string>();
-        internal string DateFormat = string.Empty;
+        internal string DateFormat = "DD?MM?YYYY";
         #endregion
 
         #region Image file
@@ -64,8 +64,7 @@ namespace TorteNor
 
         internal void Setup(string stringId, IList<IExporter> exporters, IJob job, IDictionary<string, string> releaseData, IApplication licenseData)
         {
-            ExportConnectorSettings.CreateInstance(stringId, licenseData.SerialNumber, licenseData.LicenseLevel);
-            Utilities.SetThemeName(AppProfileSettings.Instance.ThemeName);
+            ExportConnectorSettings.CreateInstance(stringId, licenseData.SerialNumber, licenseData.LicenseLevel).CheckActivated();
             using (SetupDialog dialog = new SetupDialog(this, Utilities.GetSpecialName(Utilities.SpecialName.ExportLogDirectory, stringId), Log, exporters, job, releaseData, licenseData))
             {
                 dialog.ShowDialog(Connected);

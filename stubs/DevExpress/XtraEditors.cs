@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
@@ -34,11 +33,10 @@ namespace DevExpress.XtraEditors
 
     public class GroupControl : GroupBox, ISupportInitialize
     {
-        private string m_Text = string.Empty;
         private bool m_ShowCaption = true;
 
-        public bool ShowCaption { get { return m_ShowCaption; } set { m_ShowCaption = value; base.Text = (value ? m_Text : string.Empty); } }
-        public override string Text { get { return m_Text; } set { m_Text = value; base.Text = (m_ShowCaption ? value : string.Empty); } }
+        public bool ShowCaption { get { return m_ShowCaption; } set { m_ShowCaption = value; Invalidate(); } }
+        public override string Text { get { return m_ShowCaption ? base.Text : string.Empty; } set { base.Text = value; } }
 
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
@@ -131,6 +129,12 @@ namespace DevExpress.XtraEditors
         public object SelectedItem { get { return (0 > SelectedIndex) ? null : m_EditValue; } set { SelectedIndex = Properties.Items.IndexOf(value); } }
 
         public new bool Focus() { return m_Box.Focus(); }
+
+        protected override void OnEnabledChanged(EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+            m_Box.BackColor = Enabled ? SystemColors.Window : SystemColors.Control;
+        }
 
         private void SetValue(object value, bool show)
         {

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList
@@ -30,24 +31,9 @@ namespace DevExpress.XtraTreeList
         public bool ReadOnly { get; set; }
     }
 
-    public class TreeListColumn
-    {
-        internal DataGridViewColumn GridColumn;
-
-        public string Caption { get; set; }
-        public string FieldName { get; set; }
-        public int MinWidth { get; set; }
-        public string Name { get; set; }
-        public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
-        public bool Visible { get; set; }
-        public int VisibleIndex { get; set; } = -1;
-        public int Width { get; set; } = 75;
-        public RepositoryItem ColumnEdit { get; set; }
-    }
-
     public class TreeListColumnCollection : List<TreeListColumn>
     {
-        public void AddRange(global::DevExpress.XtraTreeList.Columns.TreeListColumn[] columns)
+        public void AddRange(TreeListColumn[] columns)
         {
             foreach (TreeListColumn column in columns)
             {
@@ -132,16 +118,19 @@ namespace DevExpress.XtraTreeList
 
 namespace DevExpress.XtraTreeList.Columns
 {
-    // SetupDialog creates its columns by this full name and keeps them in fields of the short name, which its usings resolve to DevExpress.XtraTreeList.
-    public sealed class TreeListColumn
+    public class TreeListColumn
     {
-        private readonly XtraTreeList.TreeListColumn m_Column;
+        internal DataGridViewColumn GridColumn;
 
-        public TreeListColumn() : this(new XtraTreeList.TreeListColumn()) { }
-        private TreeListColumn(XtraTreeList.TreeListColumn column) { m_Column = column; }
-
-        public static implicit operator XtraTreeList.TreeListColumn(TreeListColumn column) { return column.m_Column; }
-        public static implicit operator TreeListColumn(XtraTreeList.TreeListColumn column) { return new TreeListColumn(column); }
+        public string Caption { get; set; }
+        public string FieldName { get; set; }
+        public int MinWidth { get; set; }
+        public string Name { get; set; }
+        public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
+        public bool Visible { get; set; }
+        public int VisibleIndex { get; set; } = -1;
+        public int Width { get; set; } = 75;
+        public RepositoryItem ColumnEdit { get; set; }
     }
 }
 
