@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using DevExpress.XtraEditors;
 using GALRANIA.Common;
 using Kofax.Eclipse.Base;
@@ -14,26 +13,6 @@ namespace Database.Tests
 {
     public class LicenceTests
     {
-        private class FakeApplication : IApplication
-        {
-            public string SerialNumber { get { return "KX-0001"; } }
-            public int LicenseLevel { get { return 1; } }
-        }
-
-        private class FakeExporter : IExporter, IDocumentOutputConverter
-        {
-            internal static readonly Guid TypeId = new Guid("0b7c5a4e-6d2f-4c1b-9a8e-3f5d7e9c1a2b");
-            public Guid Id { get { return TypeId; } }
-            public string Name { get { return "TIFF"; } }
-            public string Description { get { return Name; } }
-            public string DefaultExtension { get { return "TIF"; } }
-            public bool IsCustomizable { get { return false; } }
-            public void DeserializeSettings(Stream input) { }
-            public void SerializeSettings(Stream output) { }
-            public void Setup(IDictionary<string, string> releaseData) { }
-            public void Convert(IDocument document, string outputFileName) { }
-        }
-
         private class FakeBatch : IBatch
         {
             public string Name { get { return "Batch001"; } }
@@ -41,18 +20,17 @@ namespace Database.Tests
             public IDocument GetDocument(int documentNumber) { throw new NotSupportedException(); }
         }
 
-        private static T Get<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         [Fact]
         public void BatchOfElevenDocumentsStopsInDemonstrationMode()
         {
             ExportConnector connector = new ExportConnector();
-            typeof(ExportConnector).GetField("m_Settings", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(connector,
-                new DatabaseSettings { ExportFolder = Path.GetTempPath(), FileType = FakeExporter.TypeId, Table = new TableName("Documents") });
-            connector.StartRelease(new List<IExporter> { new FakeExporter() }, new IIndexField[0], new Dictionary<string, string>(), new FakeApplication());
+            using (MemoryStream settings = new MemoryStream())
+            {
+                new DatabaseSettings { ExportFolder = Path.GetTempPath(), FileType = FakeExporter.TypeId, Table = new TableName("Documents") }.Serialize("Database", settings);
+                settings.Position = 0;
+                connector.DeserializeSettings(settings);
+            }
+            connector.StartRelease(new List<IExporter> { new FakeExporter() }, new IIndexField[0], new Dictionary<string, string>(), new FakeHost());
             try
             {
                 Exception ex = Assert.Throws<Exception>(() => connector.StartBatch(new FakeBatch()));
@@ -96,9 +74,9 @@ namespace Database.Tests
             {
                 dialog.AccessName = 0;
                 dialog.AccessCustomName = string.Empty;
-                Get<RadioGroup>(dialog, "radAccessName").SelectedIndex = 3;
-                Get<TextEdit>(dialog, "txtAccessCustomName").Text = "Scan {Document Number}{Extension}";
-                typeof(AccessLinkSetupDialog).GetMethod("btnOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                FakeHost.Field<RadioGroup>(dialog, "radAccessName").SelectedIndex = 3;
+                FakeHost.Field<TextEdit>(dialog, "txtAccessCustomName").Text = "Scan {Document Number}{Extension}";
+                FakeHost.Call(dialog, "btnOK_Click");
 
                 Assert.Equal(System.Windows.Forms.DialogResult.OK, dialog.DialogResult);
                 Assert.Equal(3, dialog.AccessName);

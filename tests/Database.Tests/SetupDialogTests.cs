@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
@@ -18,30 +17,6 @@ namespace Database.Tests
 {
     public class SetupDialogTests : IDisposable
     {
-        private class IndexField : IIndexField { public string Label { get; set; } }
-
-        private class Host : IJob, IApplication
-        {
-            public IIndexField[] IndexFields { get { return new IIndexField[] { new IndexField { Label = "Invoice" }, new IndexField { Label = "Customer" } }; } }
-            public IBatch GetBatch(string name) { return null; }
-            public string SerialNumber { get { return "KX-0001"; } }
-            public int LicenseLevel { get { return 1; } }
-        }
-
-        private class Exporter : IExporter, IDocumentOutputConverter
-        {
-            internal static readonly Guid TypeId = Guid.NewGuid();
-            public Guid Id { get { return TypeId; } }
-            public string Name { get { return "TIFF"; } }
-            public string Description { get { return Name; } }
-            public string DefaultExtension { get { return "TIF"; } }
-            public bool IsCustomizable { get { return false; } }
-            public void DeserializeSettings(Stream input) { }
-            public void SerializeSettings(Stream output) { }
-            public void Setup(IDictionary<string, string> releaseData) { }
-            public void Convert(IDocument document, string outputFileName) { }
-        }
-
         private readonly DatabaseSettings m_Settings = new DatabaseSettings();
         private readonly SetupDialog m_Dialog;
         private readonly List<string> m_Messages = new List<string>();
@@ -61,11 +36,11 @@ namespace Database.Tests
             TestDb.Install();
             TestDb.Execute("DROP TABLE IF EXISTS dlg_docs");
             TestDb.Execute("CREATE TABLE dlg_docs (doc VARCHAR(50), name VARCHAR(100), created DATETIME NULL, scan BLOB)");
-            Host host = new Host();
+            FakeHost host = new FakeHost();
             ExportConnectorSettings.CreateInstance("Database", host.SerialNumber, host.LicenseLevel);
-            m_Dialog = new SetupDialog(m_Settings, "", false, new List<IExporter> { new Exporter() }, host, new Dictionary<string, string>(), host);
+            m_Dialog = new SetupDialog(m_Settings, "", false, new List<IExporter> { new FakeExporter() }, host, new Dictionary<string, string>(), host);
             m_Dialog.Show();
-            typeof(SetupDialog).GetMethod("timerLoadConnect_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m_Dialog, new object[] { null, EventArgs.Empty });
+            FakeHost.Call(m_Dialog, "timerLoadConnect_Tick");
             Get<ComboBoxEdit>("lstDsn").Text = TestDb.Dsn;
             Get<TextEdit>("txtUserName").Text = TestDb.User;
             Get<TextEdit>("txtPassword").Text = TestDb.Password;
@@ -84,8 +59,7 @@ namespace Database.Tests
 
         private T Get<T>(string name, object owner = null)
         {
-            owner = owner ?? m_Dialog;
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            return FakeHost.Field<T>(owner ?? m_Dialog, name);
         }
 
         [Fact]
@@ -105,7 +79,7 @@ namespace Database.Tests
             Assert.Equal(new Dictionary<string, string> { { "doc", "" }, { "name", "Customer" }, { "created", "" } }, m_Settings.IndexFieldMapping);
             Assert.Equal(Path.GetTempPath(), m_Settings.ExportFolder);
             Assert.Equal("YYYY?MM?DD", m_Settings.DateFormat);
-            Assert.Equal(Exporter.TypeId, m_Settings.FileType);
+            Assert.Equal(FakeExporter.TypeId, m_Settings.FileType);
         }
 
         [Fact]
