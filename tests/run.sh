@@ -1,11 +1,9 @@
 #!/usr/bin/env bash
-# Builds the connector, the stand-ins and the tests, then runs all tests under Mono and Xvfb.
+# Builds the connector, the stand-ins (the tests reference them) and the tests, then runs all tests under Mono and Xvfb.
 # Needs MariaDB up with the BackEnd DSN (bash .ci/setup).
 set -e
 cd "$(dirname "$0")/.."
-for project in tests/Database.Tests/Database.Tests.csproj stubs/SqlServer/SqlServer.csproj stubs/Host/Host.csproj; do
-  dotnet build "$project" -nologo -v q -clp:ErrorsOnly
-done
+dotnet build tests/Database.Tests/Database.Tests.csproj -nologo -v q -clp:ErrorsOnly
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
 xvfb-run -a mono "$runner" tests/Database.Tests/bin/Debug/net48/Database.Tests.dll -noappdomain -parallel none "$@" > >(tee /tmp/xunit.out) || status=$?
 sleep 1
