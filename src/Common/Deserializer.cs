@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Globalization;
 using System.Drawing;
+using System.Security.Cryptography;
 
 namespace GALRANIA.Common
 {
@@ -175,6 +176,8 @@ namespace GALRANIA.Common
 			{
 				case 1:
 					return Encoding.UTF8.GetString(Convert.FromBase64String(encryptedValue));
+				case 2:
+					return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(encryptedValue), null, DataProtectionScope.CurrentUser));
 				default:
 					return string.Empty;
 			}

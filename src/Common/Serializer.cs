@@ -3,6 +3,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.IO;
 using System.Globalization;
+using System.Security.Cryptography;
 
 namespace GALRANIA.Common
 {
@@ -59,8 +60,8 @@ namespace GALRANIA.Common
 
 		internal void WritePassword(string value)
 		{
-			Write(1);
-			Write(Convert.ToBase64String(Encoding.UTF8.GetBytes(value)));
+			Write(2);
+			Write(Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser)));
 		}
 	}
 }

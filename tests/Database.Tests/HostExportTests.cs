@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Threading.Tasks;
 using GALRANIA.Common;
 using TorteNor;
 using TorteNor.Db;
@@ -69,6 +70,23 @@ namespace Database.Tests
 
             settings.Table = new TableName("no_such_table");
             Assert.Contains("Document 1: failed\nError: Invalid 'Index Fields' mapping.", Export(settings, work));
+        }
+
+        [Fact]
+        public void TheTempDirectoryLastsUntilTheLastReleaseOfAllThreadsCloses()
+        {
+            TempDirectory.Open(ExportConnector.StringId, 0);
+            Parallel.For(0, 8, thread =>
+            {
+                for (int release = 0; release < 20000; release++)
+                {
+                    TempDirectory.Open(ExportConnector.StringId, 0);
+                    TempDirectory.Close();
+                }
+            });
+            Assert.True(Directory.Exists(TempDirectory.Path));
+            TempDirectory.Close();
+            Assert.Empty(TempDirectory.Path);
         }
     }
 }

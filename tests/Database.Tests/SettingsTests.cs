@@ -29,6 +29,7 @@ namespace Database.Tests
             };
             MemoryStream input = new MemoryStream();
             settings.Serialize(ExportConnector.StringId, input);
+            Assert.DoesNotContain(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(settings.Password)), System.Text.Encoding.UTF8.GetString(input.ToArray()));
             ExportConnector connector = new ExportConnector();
             connector.DeserializeSettings(new MemoryStream(input.ToArray()));
             MemoryStream output = new MemoryStream();

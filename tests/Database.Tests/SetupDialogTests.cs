@@ -69,6 +69,8 @@ namespace Database.Tests
             TreeListColumn colDB = Get<TreeListColumn>("colDB");
             Assert.Equal(new[] { "doc", "name", "created" }, mapping.Nodes.Select(node => ((Field)node.GetValue(colDB)).Name));
             mapping.Nodes.Single(node => ((Field)node.GetValue(colDB)).Name == "name").SetValue(Get<TreeListColumn>("colExpress"), "Customer");
+            ComboBoxEdit imageField = Get<ComboBoxEdit>("lstField"); // rebuilds the grid: the mapping made stays
+            imageField.SelectedItem = imageField.Properties.Items.Cast<object>().Single(item => item.ToString() == "doc");
             Get<TextEdit>("txtDateFormat").Text = "YYYY?MM?DD";
             Get<SimpleButton>("btnOK").PerformClick();
 
@@ -76,7 +78,8 @@ namespace Database.Tests
             Assert.Equal(DialogResult.OK, m_Dialog.DialogResult);
             Assert.Equal("dlg_docs", m_Settings.Table.Name);
             Assert.Equal(TestDb.Dsn, m_Settings.Dsn);
-            Assert.Equal(new Dictionary<string, string> { { "doc", "" }, { "name", "Customer" }, { "created", "" } }, m_Settings.IndexFieldMapping);
+            Assert.Equal(new Dictionary<string, string> { { "name", "Customer" }, { "created", "" } }, m_Settings.IndexFieldMapping);
+            Assert.Equal("doc", m_Settings.Field);
             Assert.Equal(Path.GetTempPath(), m_Settings.ExportFolder);
             Assert.Equal("YYYY?MM?DD", m_Settings.DateFormat);
             Assert.Equal(FakeExporter.TypeId, m_Settings.FileType);

@@ -35,16 +35,19 @@ namespace GALRANIA.Common
         }
         internal static void Close()
         {
-            if (!string.IsNullOrEmpty(m_Path))
+            lock (NewInstanceLock)
             {
-                if (0 == --m_Clients)
+                if (!string.IsNullOrEmpty(m_Path))
                 {
-                    GALRANIA.Common.Utilities.DeleteDirectory(m_Path);
-                    m_Path = string.Empty;
-                    m_ShortPath = string.Empty;
-                    m_FileNumber = 0;
+                    if (0 == --m_Clients)
+                    {
+                        GALRANIA.Common.Utilities.DeleteDirectory(m_Path);
+                        m_Path = string.Empty;
+                        m_ShortPath = string.Empty;
+                        m_FileNumber = 0;
+                    }
                 }
-            }
+            } // NewInstanceLock
         }
         internal static string NewFileName(string fileExtension)
         {

@@ -2467,6 +2467,13 @@ namespace TorteNor.Dialogs
         {
             try
             {
+                // keep the user's choices in the grid for the rebuilt grid
+                Dictionary<string, string> mapping = new Dictionary<string, string>(m_IndexFieldMapping);
+                foreach (KeyValuePair<string, string> pair in IndexFieldMapping)
+                {
+                    mapping[pair.Key] = pair.Value;
+                }
+                m_IndexFieldMapping = mapping;
                 lstMapping.Nodes.Clear();
 
                 bool connected = ((m_Db == null) ? false : m_Db.Connected);
