@@ -61,7 +61,7 @@ namespace GALRANIA.Common
 		internal void WritePassword(string value)
 		{
 			Write(2);
-			Write(Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser)));
+			Write(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser));
 		}
 	}
 }
