@@ -46,7 +46,7 @@ namespace GALRANIA.Common
           if((@"\" != option.Value) || (Syntax.Text != this.SyntaxCheck())) {
             option.Id = id++;
             option.UpdateShow(indexFieldNames);
-            if(("<IndexValue1>" == option.Tag) || ("<çàùexValue1>" == option.Tag)) {
+            if("<IndexValue1>" == option.Tag) {
               indexFieldId = option.Id;
             }
             caption = option.Caption(indexFieldId, indexFieldNames);

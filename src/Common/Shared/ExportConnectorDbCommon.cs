@@ -116,7 +116,7 @@ namespace GALRANIA.Common
 
 		internal string Caption(int firstIndexFieldId, List<string> indexFieldValues)
 		{
-			if (Tag.StartsWith("<IndexValue") || Tag.StartsWith("<çàùexValue"))
+			if (Tag.StartsWith("<IndexValue"))
 			{
 				if (firstIndexFieldId + indexFieldValues.Count <= Id)
 				{
@@ -133,7 +133,7 @@ namespace GALRANIA.Common
 
 		internal void UpdateShow(List<string> indexFieldNames)
 		{
-			if (Tag.StartsWith("<IndexValue") || Tag.StartsWith("<çàùexValue"))
+			if (Tag.StartsWith("<IndexValue"))
 			{
 				ShowValue = string.Empty;
 				int indexFieldNumber = Convert.ToInt32(Tag.Substring(11, Tag.Length - 12));
