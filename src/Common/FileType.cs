@@ -42,7 +42,7 @@ namespace GALRANIA.Common
             if (null == exporterEx)
                 this.m_Exporter.Setup(m_ReleaseData);
             else
-                ((Kofax.Eclipse.Base.IExporterEx)m_Exporter).Setup(m_ReleaseData, this.m_Documents);
+                exporterEx.Setup(m_ReleaseData, this.m_Documents);
         }
         #endregion
 

@@ -1974,7 +1974,7 @@ namespace TorteNor.Dialogs
                     }
 
                     m_Db = (0 != DbType) ? (IDbConnector)new SqlConnector(logDirectory, SqlConnectString, Timeout) :
-                        (IDbConnector)new OdbcConnector(logDirectory, Dsn, UserName, Password, Timeout);
+                        new OdbcConnector(logDirectory, Dsn, UserName, Password, Timeout);
                 }
                 catch (Exception ex)
                 {
