@@ -54,10 +54,10 @@ namespace GALRANIA.Common
 				{
 					int length = Convert.ToInt32(Encoding.UTF8.GetString(bytes, 0, i));
 					// get the string itself
-					byte[] bytes2 = m_Reader.ReadBytes(length);
+					byte[] stringBytes = m_Reader.ReadBytes(length);
 					// read dummy terminator
 					m_Reader.ReadBytes(2);
-					return Encoding.UTF8.GetString(bytes2);
+					return Encoding.UTF8.GetString(stringBytes);
 				}
 			}
 
@@ -233,13 +233,13 @@ namespace GALRANIA.Common
 
 		internal List<Point> ReadListPoint()
 		{
-			List<Point> indexLocation = new List<Point>();
+			List<Point> result = new List<Point>();
 			int count = ReadInt32();
 			while (0 <= --count)
 			{
-				indexLocation.Add(ReadPoint());
+				result.Add(ReadPoint());
 			}
-			return indexLocation;
+			return result;
 		}
 
 		internal NumberFormatInfo ReadNumberFormat()

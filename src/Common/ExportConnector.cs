@@ -207,7 +207,7 @@ namespace TorteNor
 			Kofax.Eclipse.Base.IDocument document = new NoNullFieldDocument(nullFieldDocument);
 
 			// in demonstration mode only:
-			IDocument noStampDocument = (m_Activated ? document : new StampedDocument(document));
+			IDocument exportDocument = (m_Activated ? document : new StampedDocument(document));
 
 			// get index values
 			string image = string.Empty;
@@ -215,12 +215,12 @@ namespace TorteNor
 			Dictionary<string, string> indexFields = new Dictionary<string, string>(document.IndexDataCount);
 			m_IndexFieldValues = new List<string>();
 			int indexDataCount = 0;
-			while (indexDataCount < noStampDocument.IndexDataCount)
+			while (indexDataCount < exportDocument.IndexDataCount)
 			{
-				string eachValue = noStampDocument.GetIndexDataValue(indexDataCount);
+				string eachValue = exportDocument.GetIndexDataValue(indexDataCount);
 
 				// record value
-				if (m_Settings.RecordValue == noStampDocument.GetIndexDataLabel(indexDataCount))
+				if (m_Settings.RecordValue == exportDocument.GetIndexDataLabel(indexDataCount))
 				{
 					record = eachValue;
 				}
@@ -241,9 +241,9 @@ namespace TorteNor
 
 			// get input file name
 			string inputFileName = string.Empty;
-			if (0 < noStampDocument.PageCount)
+			if (0 < exportDocument.PageCount)
 			{
-				IPageEx page = noStampDocument.GetPage(1) as IPageEx;
+				IPageEx page = exportDocument.GetPage(1) as IPageEx;
 				if (null != page)
 				{
 					if (!page.Properties.TryGetValue("InputFileName", out inputFileName)
@@ -267,7 +267,7 @@ namespace TorteNor
 					}
 					else
 					{
-						image = Path.Combine(m_ExportFolder, EvaluateDocumentName.Instance.Evaluate(m_Settings.DocumentName, m_Batch.Name, m_ExportStart, noStampDocument.Number, noStampDocument.PageCount, DateTime.Now, m_IndexFieldValues, inputFileName));
+						image = Path.Combine(m_ExportFolder, EvaluateDocumentName.Instance.Evaluate(m_Settings.DocumentName, m_Batch.Name, m_ExportStart, exportDocument.Number, exportDocument.PageCount, DateTime.Now, m_IndexFieldValues, inputFileName));
 						// avoid duplicated names
 						string baseImageFile = image;
 						int fileSuffix = 2;
@@ -292,7 +292,7 @@ namespace TorteNor
 					throw new Exception("Invalid document name.");
 				}
 
-				m_FileTypeConverter.Convert(noStampDocument, image);
+				m_FileTypeConverter.Convert(exportDocument, image);
 
 				// create backup
 				if (!m_Settings.UploadImage)
@@ -307,15 +307,15 @@ namespace TorteNor
 			}
 
 			// map index fields
-			IDictionary<string, string> TableValues = new Dictionary<string, string>();
+			IDictionary<string, string> tableValues = new Dictionary<string, string>();
 			bool multiCreation = !m_Settings.UploadImage && m_Settings.MultiCreate;
 			string firstIndexField = string.Empty;
-			string[] recordNames = (multiCreation ? noStampDocument.GetIndexDataValue(m_Settings.MultiCreateField).Replace(";", "\n").Replace("\r\n", "\n").Replace("\r", "\n").Split('\n') : new string[1] { string.Empty });
+			string[] recordNames = (multiCreation ? exportDocument.GetIndexDataValue(m_Settings.MultiCreateField).Replace(";", "\n").Replace("\r\n", "\n").Replace("\r", "\n").Split('\n') : new string[1] { string.Empty });
 			foreach (KeyValuePair<string, string> eachDatabaseTableField in m_Settings.IndexFieldMapping)
 			{
 				if (!string.IsNullOrEmpty(eachDatabaseTableField.Value))
 				{
-					string currentValue = noStampDocument.GetIndexDataValue(eachDatabaseTableField.Value);
+					string currentValue = exportDocument.GetIndexDataValue(eachDatabaseTableField.Value);
 					if (currentValue != null)
 					{
 						if (multiCreation && eachDatabaseTableField.Value == m_Settings.MultiCreateField)
@@ -324,7 +324,7 @@ namespace TorteNor
 						}
 						else
 						{
-							TableValues.Add(eachDatabaseTableField.Key, currentValue);
+							tableValues.Add(eachDatabaseTableField.Key, currentValue);
 						}
 					}
 				}
@@ -343,7 +343,7 @@ namespace TorteNor
 						accessName = new string[3] { Path.GetFileNameWithoutExtension(image), Path.GetFileName(image), string.Empty }[m_Settings.AccessName];
 						break;
 					case 3: // user defined name
-						accessName = EvaluateAccessName.Instance.Evaluate(m_Settings.AccessCustomName, m_ExportFolder, m_Batch.Name, m_ExportStart, noStampDocument.Number, noStampDocument.PageCount, DateTime.Now, m_IndexFieldValues, inputFileName, "." + (m_Settings.LowercaseExtension ? ((IExporter)m_FileTypeConverter).DefaultExtension.ToLower() : ((IExporter)m_FileTypeConverter).DefaultExtension));
+						accessName = EvaluateAccessName.Instance.Evaluate(m_Settings.AccessCustomName, m_ExportFolder, m_Batch.Name, m_ExportStart, exportDocument.Number, exportDocument.PageCount, DateTime.Now, m_IndexFieldValues, inputFileName, "." + (m_Settings.LowercaseExtension ? ((IExporter)m_FileTypeConverter).DefaultExtension.ToLower() : ((IExporter)m_FileTypeConverter).DefaultExtension));
 						break;
 				}
 				newImage = string.Format("{0}#{1}#", accessName, image);
@@ -354,7 +354,7 @@ namespace TorteNor
 				if (m_Settings.DbType == 0)
 				{
 					// obtain DSN
-					string dsn = (string.IsNullOrEmpty(m_Settings.DsnByField) ? m_Settings.Dsn : noStampDocument.GetIndexDataValue(m_Settings.DsnByField));
+					string dsn = (string.IsNullOrEmpty(m_Settings.DsnByField) ? m_Settings.Dsn : exportDocument.GetIndexDataValue(m_Settings.DsnByField));
 					m_Db = new OdbcConnector(m_LogDirectory, dsn, m_Settings.UserName, m_Settings.Password, m_Settings.Timeout);
 				}
 				else
@@ -398,7 +398,7 @@ namespace TorteNor
 				}
 			}
 
-			m_Db.Update(noStampDocument.Number, ref m_Settings.Table, m_Settings.RecordName, record, m_DataFields, m_Settings.UploadImage, (m_Settings.UploadImage ? m_Settings.ImageField : m_Settings.Field), image, newImage, recordNames, firstIndexField, m_Settings.MultiLineNumberField, TableValues, m_Settings.DateFormat);
+			m_Db.Update(exportDocument.Number, ref m_Settings.Table, m_Settings.RecordName, record, m_DataFields, m_Settings.UploadImage, (m_Settings.UploadImage ? m_Settings.ImageField : m_Settings.Field), image, newImage, recordNames, firstIndexField, m_Settings.MultiLineNumberField, tableValues, m_Settings.DateFormat);
 		}
 
 		public object StartDocument(IDocument doc)

@@ -23,8 +23,8 @@ namespace GALRANIA.Common
 		internal void Write(string value)
 		{
 			byte[] bytes = Encoding.UTF8.GetBytes(value);
-			byte[] length = Encoding.UTF8.GetBytes(bytes.Length.ToString(CultureInfo.InvariantCulture) + ",");
-			m_Stream.Write(length, 0, length.Length);
+			byte[] lengthPrefix = Encoding.UTF8.GetBytes(bytes.Length.ToString(CultureInfo.InvariantCulture) + ",");
+			m_Stream.Write(lengthPrefix, 0, lengthPrefix.Length);
 			m_Stream.Write(bytes, 0, bytes.Length);
 			m_Stream.Write(Terminator, 0, Terminator.Length);
 		}

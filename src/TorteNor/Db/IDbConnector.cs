@@ -10,7 +10,7 @@ namespace TorteNor.Db
         Field[] GetDataFields(TableName tableName);
         Field[] GetImageFields(TableName tableName);
         void Update(int documentNumber, ref TableName table, string record, string recordKey,
-            Field[] odbcFields, bool upload, string field, string fileName, string fieldFileName, string[] lines,
+            Field[] dbFields, bool upload, string field, string fileName, string fieldFileName, string[] lines,
             string multiCreateField, string multiLineNumberField, IDictionary<string, string> indexData, string dateFormat);
     }
 }

@@ -2081,11 +2081,11 @@ namespace TorteNor.Dialogs
                     RecordName = "";
                 }
 
-                foreach (Field record in lstImage.Properties.Items)
+                foreach (Field field in lstImage.Properties.Items)
                 {
-                    if (record.Name == lstImage.Text)
+                    if (field.Name == lstImage.Text)
                     {
-                        lstImage.SelectedItem = record;
+                        lstImage.SelectedItem = field;
                         break;
                     }
                 }

@@ -303,7 +303,7 @@ namespace TorteNor.Db.Odbc
         /// <exception cref="Exception">Value is invalid</exception>
         private string Format(IEnumerable<Field> dbFields, string dateFormat, string field, string value)
         {
-            bool trim = true;
+            bool quote = true;
             bool isUnicode = false;
             try
             {
@@ -315,7 +315,7 @@ namespace TorteNor.Db.Odbc
                         {
                             if (dataType.Name == dbField.DataTypeName)
                             {
-                                trim = false;
+                                quote = false;
                                 switch (dataType.SystemType.ToString())
                                 {
                                     case "System.Boolean":
@@ -334,7 +334,7 @@ namespace TorteNor.Db.Odbc
                                             DateTime parsedDate = Utilities.ToDate(dateFormat, value);
                                             // Insert the DateTime in canonical format
                                             value = parsedDate.ToString("yyyy-MM-dd HH:mm:ss");
-                                            trim = true;
+                                            quote = true;
                                         }
                                         else
                                             value = "NULL";
@@ -367,7 +367,7 @@ namespace TorteNor.Db.Odbc
                                         value = Convert.ToUInt64(value).ToString(CultureInfo.InvariantCulture);
                                         break;
                                     default:
-                                        trim = true;
+                                        quote = true;
                                         isUnicode = ("varchar2" == dataType.Name.ToLower() || "nvarchar" == dataType.Name.ToLower() || "ntext" == dataType.Name.ToLower());
                                         break;
                                 }
@@ -382,7 +382,7 @@ namespace TorteNor.Db.Odbc
             {
                 throw new Exception(string.Format("Unable to format value {0} of field {1}: {2}", value, field, e.Message));
             }
-            if (trim)
+            if (quote)
                 return (isUnicode ? "N" : "") + Escape(value);
 
             return value;

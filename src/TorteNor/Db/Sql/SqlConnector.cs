@@ -245,7 +245,7 @@ namespace TorteNor.Db.Sql
         /// <exception cref="Exception">Value is invalid</exception>
         private string Format(IEnumerable<Field> dbFields, string dateFormat, string field, string value)
         {
-            bool trim = true;
+            bool quote = true;
             bool isUnicode = false;
             try
             {
@@ -257,7 +257,7 @@ namespace TorteNor.Db.Sql
                         {
                             if (dataType.Name == dbField.DataTypeName)
                             {
-                                trim = false;
+                                quote = false;
                                 switch (dataType.SystemType.ToString())
                                 {
                                     case "System.Boolean":
@@ -277,7 +277,7 @@ namespace TorteNor.Db.Sql
                                             DateTime parsedDate = Utilities.ToDate(dateFormat, value);
                                             // Insert the DateTime in canonical format
                                             value = parsedDate.ToString("yyyy-MM-dd HH:mm:ss");
-                                            trim = true;
+                                            quote = true;
                                         }
                                         else
                                             value = "NULL";
@@ -299,7 +299,7 @@ namespace TorteNor.Db.Sql
                                         value = Convert.ToInt64(value).ToString(CultureInfo.InvariantCulture);
                                         break;
                                     default:
-                                        trim = true;
+                                        quote = true;
                                         isUnicode = ("nvarchar" == dataType.Name || "nchar" == dataType.Name || "ntext" == dataType.Name);
                                         break;
                                 }
@@ -314,7 +314,7 @@ namespace TorteNor.Db.Sql
             {
                 throw new Exception(string.Format("Unable to format value {0} of field {1}: {2}", value, field, e.Message));
             }
-            if (trim)
+            if (quote)
                 return (isUnicode ? "N" : "") + Escape(value);
 
             return value;
