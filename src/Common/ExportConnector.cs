@@ -299,7 +299,7 @@ namespace TorteNor
 				{
 					if (!string.IsNullOrEmpty(m_BackupFolder))
 					{
-						string backupFile = Path.Combine(m_BackupFolder, image.Substring(m_ExportFolder.Length + 1));
+						string backupFile = Path.Combine(m_BackupFolder, image.Substring(m_ExportFolder.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length + 1));
 						TrackFile(backupFile);
 						File.Copy(image, backupFile);
 					}

@@ -47,7 +47,7 @@ namespace Database.Tests
             DatabaseSettings settings = new DatabaseSettings
             {
                 Dsn = TestDb.Dsn, UserName = TestDb.User, Password = TestDb.Password, Table = new TableName("host_docs"),
-                RecordName = "InvoiceNo", RecordValue = "InvoiceNo", Field = "Image", ExportFolder = Path.Combine(work, "export"),
+                RecordName = "InvoiceNo", RecordValue = "InvoiceNo", Field = "Image", ExportFolder = Path.Combine(work, "export") + Path.DirectorySeparatorChar, BackupFolder = Path.Combine(work, "backup"),
                 FileType = new Guid("6a1f3c52-8e47-4b0d-9c21-5d7e0b9a4f13"),
                 DocumentName = "<BatchName>\"_\"<IndexValue2>", // {Batch Name}_{@Customer}
                 IndexFieldMapping = new Dictionary<string, string> { { "Customer", "Customer" }, { "InvDate", "Date" }, { "Amount", "Amount" } },
@@ -67,6 +67,7 @@ namespace Database.Tests
                 Assert.NotEqual(original.GetPixel(200, 150).ToArgb(), exported.GetPixel(200, 150).ToArgb()); // the stamp
             }
             Assert.True(File.Exists(Path.Combine(work, "export", "Batch001_Smith Ltd.TIF")));
+            Assert.True(File.Exists(Path.Combine(work, "backup", "Batch001_Smith Ltd.TIF")));
 
             settings.Table = new TableName("no_such_table");
             Assert.Contains("Document 1: failed\nError: Invalid 'Index Fields' mapping.", Export(settings, work));

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using GALRANIA.Common;
 using TorteNor.Db;
 using TorteNor.Db.Odbc;
@@ -33,6 +35,7 @@ namespace Database.Tests
             Assert.Equal(new[] { "id", "doc", "name", "created", "image", "line" }, data);
             Assert.Equal(new[] { "scan" }, db.GetImageFields(table).Select(f => f.Name).ToArray());
             db.Close();
+            new OdbcConnector(string.Empty, TestDb.Dsn, "backend2", "back;end=2", 30).Close();
         }
 
         [Fact]
@@ -45,10 +48,11 @@ namespace Database.Tests
                 new Dictionary<string, string> { { "name", "first" } }, "");
             db.Update(2, ref table, "doc", "B2", fields, false, "image", "", "/export/2.tif", new string[] { "" }, "", "",
                 new Dictionary<string, string> { { "name", "O'Brien" } }, "");
+            db.Update(3, ref table, "doc", "C3", fields, false, "", "", "", new string[] { "" }, "", "", new Dictionary<string, string>(), "");
             db.Close();
             Assert.Equal("first /export/1.tif", TestDb.Execute("SELECT CONCAT(name, ' ', image) FROM odbc_docs WHERE doc = 'A1'"));
             Assert.Equal("O'Brien", TestDb.Execute("SELECT name FROM odbc_docs WHERE doc = 'B2'"));
-            Assert.Equal(2L, Convert.ToInt64(TestDb.Execute("SELECT COUNT(*) FROM odbc_docs")));
+            Assert.Equal(3L, Convert.ToInt64(TestDb.Execute("SELECT COUNT(*) FROM odbc_docs")));
         }
 
         [Fact]
@@ -59,9 +63,21 @@ namespace Database.Tests
             Field[] fields = db.GetDataFields(table);
             db.Update(3, ref table, "", "", fields, false, "image", "", "/export/3.tif", new string[] { "x", "y", "z" }, "name", "line",
                 new Dictionary<string, string> { { "created", "24.12.2025 18:30" } }, "DD?MM?YYYY?HH?mm");
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH"); // Buddhist era years
+            try
+            {
+                db.Update(4, ref table, "", "", fields, false, "", "", "", new string[] { "" }, "", "",
+                    new Dictionary<string, string> { { "created", "01.01.2020 00:00" } }, "DD?MM?YYYY?HH?mm");
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
             db.Close();
             Assert.Equal("x1,y2,z3", TestDb.Execute("SELECT GROUP_CONCAT(CONCAT(name, line) ORDER BY line) FROM odbc_docs WHERE image = '/export/3.tif'"));
             Assert.Equal(new DateTime(2025, 12, 24, 18, 30, 0), TestDb.Execute("SELECT MAX(created) FROM odbc_docs"));
+            Assert.Equal(new DateTime(2020, 1, 1), TestDb.Execute("SELECT MIN(created) FROM odbc_docs"));
         }
 
         [Fact]

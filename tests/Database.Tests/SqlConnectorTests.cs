@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using TorteNor.Db;
 using TorteNor.Db.Sql;
 using Xunit;
@@ -66,10 +68,11 @@ namespace Database.Tests
                 db.Update(i + 1, ref table, "doc", new[] { "A1", "B2" }[i], fields, true, "scan", files[i], "", new string[] { "" }, "", "",
                     new Dictionary<string, string> { { "name", new[] { "first", "O'Brien \\" }[i] } }, "");
             }
+            db.Update(3, ref table, "doc", "C3", fields, false, "", "", "", new string[] { "" }, "", "", new Dictionary<string, string>(), "");
             db.Close();
             Assert.Equal(images[0], TestDb.Execute("SELECT scan FROM sql_docs WHERE doc = 'A1' AND name = 'first'"));
             Assert.Equal(images[1], TestDb.Execute("SELECT scan FROM sql_docs WHERE doc = 'B2' AND name = 'O''Brien \\\\'"));
-            Assert.Equal(2L, Convert.ToInt64(TestDb.Execute("SELECT COUNT(*) FROM sql_docs")));
+            Assert.Equal(3L, Convert.ToInt64(TestDb.Execute("SELECT COUNT(*) FROM sql_docs")));
             Array.ForEach(files, File.Delete);
         }
 
@@ -81,9 +84,21 @@ namespace Database.Tests
             Field[] fields = db.GetDataFields(table);
             db.Update(3, ref table, "", "", fields, false, "doc", "", "/export/3.tif", new string[] { "x", "y", "z" }, "name", "line",
                 new Dictionary<string, string> { { "created", "24.12.2025 18:30" } }, "DD?MM?YYYY?HH?mm");
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH"); // Buddhist era years
+            try
+            {
+                db.Update(4, ref table, "", "", fields, false, "", "", "", new string[] { "" }, "", "",
+                    new Dictionary<string, string> { { "created", "01.01.2020 00:00" } }, "DD?MM?YYYY?HH?mm");
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
             db.Close();
             Assert.Equal("x1,y2,z3", TestDb.Execute("SELECT GROUP_CONCAT(CONCAT(name, line) ORDER BY line) FROM sql_docs WHERE doc = '/export/3.tif'"));
             Assert.Equal(new DateTime(2025, 12, 24, 18, 30, 0), TestDb.Execute("SELECT MAX(created) FROM sql_docs"));
+            Assert.Equal(new DateTime(2020, 1, 1), TestDb.Execute("SELECT MIN(created) FROM sql_docs"));
         }
 
         [Fact]

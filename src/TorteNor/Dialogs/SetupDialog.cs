@@ -2151,15 +2151,17 @@ namespace TorteNor.Dialogs
 
         private void btnExportFolder_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog dialog = new FolderBrowserDialog();
-            if (Directory.Exists(ExportFolder))
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
-                dialog.SelectedPath = ExportFolder;
-            }
+                if (Directory.Exists(ExportFolder))
+                {
+                    dialog.SelectedPath = ExportFolder;
+                }
 
-            if (DialogResult.OK == dialog.ShowDialog())
-            {
-                lstExportFolder.Text = dialog.SelectedPath;
+                if (DialogResult.OK == dialog.ShowDialog())
+                {
+                    lstExportFolder.Text = dialog.SelectedPath;
+                }
             }
         }
 
@@ -2223,11 +2225,13 @@ namespace TorteNor.Dialogs
             {
                 if (!ExportConnectorSettings.Instance.IsActivated || ExportConnectorSettings.Instance.IsExpiring)
                 {
-                    ActivationDialog dialog = new ActivationDialog(m_LicenseData)
+                    using (ActivationDialog dialog = new ActivationDialog(m_LicenseData)
                     {
                         ActivationCode = ExportConnectorSettings.Instance.ActivationCode
-                    };
-                    dialog.ShowDialog();
+                    })
+                    {
+                        dialog.ShowDialog();
+                    }
                 }
             }
         }
@@ -2682,15 +2686,17 @@ namespace TorteNor.Dialogs
 
         private void btnAccessLink_Click(object sender, EventArgs e)
         {
-            AccessLinkSetupDialog dialog = new AccessLinkSetupDialog(m_IndexFieldNames, m_SetupStart, ExportFolder,
-                Path.Combine(ExportFolder, txtSampleDocumentName.Text), "." +
-                    (chkLower.Checked ? ((FileType)lstFileType.SelectedItem).DefaultExtension.ToLower() : ((FileType)lstFileType.SelectedItem).DefaultExtension));
-            dialog.AccessName = AccessName;
-            dialog.AccessCustomName = AccessCustomName;
-            if (DialogResult.OK == dialog.ShowDialog())
+            using (AccessLinkSetupDialog dialog = new AccessLinkSetupDialog(m_IndexFieldNames, m_SetupStart, ExportFolder,
+                Path.Combine(ExportFolder, txtSampleDocumentName.Text), (null == lstFileType.SelectedItem) ? string.Empty : "." +
+                    (chkLower.Checked ? ((FileType)lstFileType.SelectedItem).DefaultExtension.ToLower() : ((FileType)lstFileType.SelectedItem).DefaultExtension)))
             {
-                AccessName = dialog.AccessName;
-                AccessCustomName = dialog.AccessCustomName;
+                dialog.AccessName = AccessName;
+                dialog.AccessCustomName = AccessCustomName;
+                if (DialogResult.OK == dialog.ShowDialog())
+                {
+                    AccessName = dialog.AccessName;
+                    AccessCustomName = dialog.AccessCustomName;
+                }
             }
         }
 
@@ -2738,15 +2744,17 @@ namespace TorteNor.Dialogs
         #region Image File
         private void btnImageBackup_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog dialog = new FolderBrowserDialog();
-            if (Directory.Exists(BackupFolder))
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
-                dialog.SelectedPath = BackupFolder;
-            }
+                if (Directory.Exists(BackupFolder))
+                {
+                    dialog.SelectedPath = BackupFolder;
+                }
 
-            if (DialogResult.OK == dialog.ShowDialog())
-            {
-                lstImageBackup.Text = dialog.SelectedPath;
+                if (DialogResult.OK == dialog.ShowDialog())
+                {
+                    lstImageBackup.Text = dialog.SelectedPath;
+                }
             }
         }
 

@@ -46,14 +46,26 @@ namespace TorteNor.Db.Odbc
 
             m_Log = new Log(logDirectory);
             m_Log.Write("Connect", dsn + "\r\n" + userName);
-            m_Connection = new OdbcConnection(string.Format("DSN={0};UID={1};PWD={2}", dsn, userName, password));
+            OdbcConnectionStringBuilder builder = new OdbcConnectionStringBuilder();
+            builder.Dsn = dsn;
+            builder["UID"] = userName;
+            builder["PWD"] = password;
+            m_Connection = new OdbcConnection(builder.ConnectionString);
             m_Timeout = timeout;
             m_Connection.Open();
             if (ConnectionState.Open != m_Connection.State)
                 throw new Exception(string.Format("Unable to connect to {0}", dsn));
             m_Connected = true;
             m_Commands = new List<OdbcCommandStr>();
-            LoadDataTypes();
+            try
+            {
+                LoadDataTypes();
+            }
+            catch
+            {
+                m_Connection.Close();
+                throw;
+            }
         }
         public void Close()
         {
@@ -333,7 +345,7 @@ namespace TorteNor.Db.Odbc
                                         {
                                             DateTime parsedDate = Utilities.ToDate(dateFormat, value);
                                             // Insert the DateTime in canonical format
-                                            value = parsedDate.ToString("yyyy-MM-dd HH:mm:ss");
+                                            value = parsedDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                                             quote = true;
                                         }
                                         else
@@ -543,6 +555,11 @@ namespace TorteNor.Db.Odbc
                 if (!string.IsNullOrEmpty(sets))
                 {
                     sets = sets.Substring(2);
+                }
+                else
+                {
+                    // nothing to set: the update only looks for the record
+                    sets = record + " = " + record;
                 }
                 fields = (fields + "  ").Substring(2);
                 values = (values + "  ").Substring(2);

@@ -39,7 +39,7 @@ namespace TorteNor.Db.Odbc
                     string driverName = desc.ToString();
 
                     if (AlreadyListed(dataSources, name, driverName))
-                        break;
+                        continue;
 
                     dataSources.Add(new DataSource(name, driverName));
                 }

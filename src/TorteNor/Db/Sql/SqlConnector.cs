@@ -46,7 +46,15 @@ namespace TorteNor.Db.Sql
                 throw new Exception(string.Format("Unable to connect to {0}", builder.DataSource));
             m_Connected = true;
             m_Commands = new List<OdbcCommandStr>();
-            LoadDataTypes();
+            try
+            {
+                LoadDataTypes();
+            }
+            catch
+            {
+                m_Connection.Close();
+                throw;
+            }
         }
         public void Close()
         {
@@ -276,7 +284,7 @@ namespace TorteNor.Db.Sql
                                         {
                                             DateTime parsedDate = Utilities.ToDate(dateFormat, value);
                                             // Insert the DateTime in canonical format
-                                            value = parsedDate.ToString("yyyy-MM-dd HH:mm:ss");
+                                            value = parsedDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                                             quote = true;
                                         }
                                         else
@@ -452,6 +460,11 @@ namespace TorteNor.Db.Sql
                 if (!string.IsNullOrEmpty(sets))
                 {
                     sets = sets.Substring(2);
+                }
+                else
+                {
+                    // nothing to set: the update only looks for the record
+                    sets = record + " = " + record;
                 }
                 m_Abort = false;
                 string cmdUpdate = string.IsNullOrEmpty(recordKey) ? "" :
