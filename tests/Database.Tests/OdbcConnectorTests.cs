@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
-using System.Threading;
 using GALRANIA.Common;
 using TorteNor.Db;
 using TorteNor.Db.Odbc;
@@ -63,17 +61,8 @@ namespace Database.Tests
             Field[] fields = db.GetDataFields(table);
             db.Update(3, ref table, "", "", fields, false, "image", "", "/export/3.tif", new string[] { "x", "y", "z" }, "name", "line",
                 new Dictionary<string, string> { { "created", "24.12.2025 18:30" } }, "DD?MM?YYYY?HH?mm");
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH"); // Buddhist era years
-            try
-            {
-                db.Update(4, ref table, "", "", fields, false, "", "", "", new string[] { "" }, "", "",
-                    new Dictionary<string, string> { { "created", "01.01.2020 00:00" } }, "DD?MM?YYYY?HH?mm");
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
+            TestDb.InCulture("th-TH", () => db.Update(4, ref table, "", "", fields, false, "", "", "", new string[] { "" }, "", "", // Buddhist era years
+                new Dictionary<string, string> { { "created", "01.01.2020 00:00" } }, "DD?MM?YYYY?HH?mm"));
             db.Close();
             Assert.Equal("x1,y2,z3", TestDb.Execute("SELECT GROUP_CONCAT(CONCAT(name, line) ORDER BY line) FROM odbc_docs WHERE image = '/export/3.tif'"));
             Assert.Equal(new DateTime(2025, 12, 24, 18, 30, 0), TestDb.Execute("SELECT MAX(created) FROM odbc_docs"));

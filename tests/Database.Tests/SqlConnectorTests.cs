@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using TorteNor.Db;
 using TorteNor.Db.Sql;
 using Xunit;
@@ -84,17 +82,8 @@ namespace Database.Tests
             Field[] fields = db.GetDataFields(table);
             db.Update(3, ref table, "", "", fields, false, "doc", "", "/export/3.tif", new string[] { "x", "y", "z" }, "name", "line",
                 new Dictionary<string, string> { { "created", "24.12.2025 18:30" } }, "DD?MM?YYYY?HH?mm");
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH"); // Buddhist era years
-            try
-            {
-                db.Update(4, ref table, "", "", fields, false, "", "", "", new string[] { "" }, "", "",
-                    new Dictionary<string, string> { { "created", "01.01.2020 00:00" } }, "DD?MM?YYYY?HH?mm");
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
+            TestDb.InCulture("th-TH", () => db.Update(4, ref table, "", "", fields, false, "", "", "", new string[] { "" }, "", "", // Buddhist era years
+                new Dictionary<string, string> { { "created", "01.01.2020 00:00" } }, "DD?MM?YYYY?HH?mm"));
             db.Close();
             Assert.Equal("x1,y2,z3", TestDb.Execute("SELECT GROUP_CONCAT(CONCAT(name, line) ORDER BY line) FROM sql_docs WHERE doc = '/export/3.tif'"));
             Assert.Equal(new DateTime(2025, 12, 24, 18, 30, 0), TestDb.Execute("SELECT MAX(created) FROM sql_docs"));

@@ -1,5 +1,7 @@
 using System;
 using System.Data.Odbc;
+using System.Globalization;
+using System.Threading;
 
 namespace Database.Tests
 {
@@ -15,6 +17,21 @@ namespace Database.Tests
         internal static void Install()
         {
             MonoOdbcFix.MonoOdbcFix.Install();
+        }
+
+        /// <summary>Runs the action with the thread's culture set to the named one.</summary>
+        internal static void InCulture(string name, Action action)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         internal static object Execute(string sql)
